@@ -92,6 +92,9 @@ public class GameControl : MonoBehaviour
             else
             {
                 admobdemo.instance.RemoveBanner();
+                // A level has begun: its Item_Select and Item_Button have started.
+                if (SceneNum > 1)
+                    Item_Select.instance.Init();
             }
         }
 

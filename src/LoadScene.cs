@@ -31,9 +31,9 @@ public class LoadScene : MonoBehaviour
         string num = str[1];
         GameControl.instance.LevelNum = int.Parse(num);
         XMLSave.instance.LoadXML();
-        // The group for the level is read from the saved "LevelN" element. Path is not set here
+        // The group for the level is read from the saved "Level_N" element. Path is not set here
         // first, unlike GameBack.
-        GameControl.instance.GroupNum = int.Parse(XMLSave.instance.Xml.GetElementsByTagName("Level" + GameControl.instance.LevelNum.ToString())[0].InnerText);
+        GameControl.instance.GroupNum = int.Parse(XMLSave.instance.Xml.GetElementsByTagName("Level_" + GameControl.instance.LevelNum.ToString())[0].InnerText);
         SceneManager.LoadScene(scene);
     }
 

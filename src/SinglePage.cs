@@ -48,8 +48,7 @@ public class SinglePage : MonoBehaviour
         }
 
         bool isClear = !state.Contains ("0");
-        // Unlike Start, a fully cleared page here shows number 3, not 4.
-        SetPageData (!state.Contains ("1"), isClear, isClear ? 3 : state.IndexOf ('0') / 10);
+        SetPageData (!state.Contains ("1"), isClear, isClear ? 4 : state.IndexOf ('0') / 10);
     }
 
     /// <summary>

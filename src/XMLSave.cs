@@ -123,12 +123,14 @@ public class XMLSave : MonoBehaviour
 
         for (int i = 0; i < 20; i++)
         {
-            if(Xml.GetElementsByTagName("Paper")[0] == null)
+            if(Xml.GetElementsByTagName("Level_" + i.ToString())[0] == null)
             {
                 XmlElement Level_ = Xml.CreateElement("Level_" + i.ToString());
                 Level_.InnerText = "0";
                 Xml.GetElementsByTagName("Level")[0].AppendChild(Level_);
-
+            }
+            if(Xml.GetElementsByTagName("New_" + i.ToString())[0] == null)
+            {
                 XmlElement New_ = Xml.CreateElement("New_" + i.ToString());
                 New_.InnerText = "true";
                 Xml.GetElementsByTagName("Level")[0].AppendChild(New_);
