@@ -25,7 +25,7 @@ public abstract class GameTest : IDisposable
     public void Dispose()
     {
         Console.SetOut(console);
-        Assert.Empty(EngineHost.Errors);
+        Assert.True(EngineHost.Errors.Count == 0, string.Join("\n", EngineHost.Errors));
         Directory.Delete(Data, true);
     }
 
