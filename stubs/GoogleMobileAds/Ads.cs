@@ -13,22 +13,15 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    public class AdFailedToLoadEventArgs : EventArgs
-    {
-        public string Message { get; set; }
-    }
+    public class AdFailedToLoadEventArgs : EventArgs { }
 
     public class CustomNativeEventArgs : EventArgs { }
 
-    public class Reward : EventArgs
-    {
-        public string Type { get; set; }
-        public double Amount { get; set; }
-    }
+    public class Reward : EventArgs { }
 
     public enum AdSize { Banner }
 
-    public enum AdPosition { Top, Center, Bottom }
+    public enum AdPosition { Top, Center }
 
     public class BannerView
     {
@@ -47,13 +40,14 @@ namespace GoogleMobileAds.Api
         public void Destroy() => Console.WriteLine("ad: " + adUnitId + " removed");
     }
 
-    public class InterstitialAd
+    // An interstitial or rewarded ad: shown once a load has succeeded, then closed.
+    public abstract class FullScreenAd
     {
         readonly string adUnitId;
         bool loaded;
         public event EventHandler<EventArgs> OnAdClosed;
 
-        public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
+        protected FullScreenAd(string adUnitId) { this.adUnitId = adUnitId; }
 
         public void LoadAd(AdRequest request) => loaded = true;
 
@@ -64,32 +58,24 @@ namespace GoogleMobileAds.Api
             if (!loaded) return;
             loaded = false;
             Console.WriteLine("ad: " + adUnitId + " shown");
+            Watched();
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
 
-        public void Destroy() => loaded = false;
+        protected virtual void Watched() { }
     }
 
-    public class RewardedAd
+    public class InterstitialAd : FullScreenAd
     {
-        readonly string adUnitId;
-        bool loaded;
+        public InterstitialAd(string adUnitId) : base(adUnitId) { }
+    }
+
+    public class RewardedAd : FullScreenAd
+    {
         public event EventHandler<Reward> OnUserEarnedReward;
-        public event EventHandler<EventArgs> OnAdClosed;
 
-        public RewardedAd(string adUnitId) { this.adUnitId = adUnitId; }
+        public RewardedAd(string adUnitId) : base(adUnitId) { }
 
-        public void LoadAd(AdRequest request) => loaded = true;
-
-        public bool IsLoaded() => loaded;
-
-        public void Show()
-        {
-            if (!loaded) return;
-            loaded = false;
-            Console.WriteLine("ad: " + adUnitId + " shown");
-            OnUserEarnedReward?.Invoke(this, new Reward { Type = "hint", Amount = 1 });
-            OnAdClosed?.Invoke(this, EventArgs.Empty);
-        }
+        protected override void Watched() => OnUserEarnedReward?.Invoke(this, new Reward());
     }
 }

@@ -12,11 +12,11 @@ namespace UnityEngine
     {
         public static float timeScale { get; set; } = 1f;
         public static float deltaTime { get; internal set; }
-        public static float time { get; internal set; }
+        internal static float time { get; set; }
         public static float realtimeSinceStartup { get; internal set; }
     }
 
-    public enum SystemLanguage { Chinese, English, French, German, Japanese, Korean, Spanish, Unknown }
+    public enum SystemLanguage { Chinese, English, Japanese, Korean, Unknown }
 
     public static class Application
     {
@@ -28,9 +28,6 @@ namespace UnityEngine
             "en" => SystemLanguage.English,
             "zh" => SystemLanguage.Chinese,
             "ko" => SystemLanguage.Korean,
-            "fr" => SystemLanguage.French,
-            "de" => SystemLanguage.German,
-            "es" => SystemLanguage.Spanish,
             _ => SystemLanguage.Unknown
         };
 
@@ -139,7 +136,7 @@ namespace UnityEngine
         }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Ended }
 
     public struct Touch
     {
@@ -184,7 +181,7 @@ namespace UnityEngine
 
     public class Canvas : Behaviour { }
 
-    public enum SpriteDrawMode { Simple, Sliced, Tiled }
+    public enum SpriteDrawMode { Simple, Sliced }
 
     public class SpriteRenderer : Behaviour
     {
