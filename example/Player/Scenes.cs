@@ -7,8 +7,6 @@ using UnityEngine.UI;
 // field values the scripts look up and the buttons wired to the methods the scene would call.
 public static class Scenes
 {
-    public static readonly string[] Languages = { "CN", "US", "KO", "JP" };
-
     // Scenes in build order: 0 Title, 1 Book, 2-8 LevelScene01-07 (level n is build index n+1).
     public static void Register()
     {
@@ -160,7 +158,7 @@ public static class Scenes
         Add<CSVReader>(Make("CSVReader")).csvFile = Resources.Load<TextAsset>("ItemName");
         Add<LanguageControl>(Make("LanguageControl")).moveSpeed = 20;
         GameObject languageChange = Make("LanguageChange", canvas, 850, -380);
-        foreach (string language in Languages)
+        foreach (string language in new[] { "CN", "US", "KO", "JP" })
         {
             GameObject flag = Button(language, languageChange, null);
             LanguageNum num = Add<LanguageNum>(flag);

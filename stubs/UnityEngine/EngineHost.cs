@@ -199,7 +199,7 @@ namespace UnityEngine
         internal static Object Copy(Object original, Transform parent)
         {
             GameObject source = original as GameObject ?? ((Component)original).gameObject;
-            var map = new Dictionary<Object, Object>();
+            var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             GameObject copy = Clone(source, parent, map);
             copy.name = source.name + "(Clone)";
             foreach (var pair in map.Where(p => p.Key is Component && !(p.Key is Transform)))
