@@ -40,12 +40,13 @@ public class GameTouch : MonoBehaviour
         repeatClick = 0.0f;
     }
 
-    void FixedUpdate()
+    // Touches change once a frame, so they are read in Update; while time is stopped (pause, hint
+    // prompt, video) nothing is handled, as no fixed step would run.
+    void Update()
     {
-        // Screen.width and Screen.height are ints, so this is integer division: a 1000x999 screen
-        // gives 1 and counts as portrait, and only width of at least twice the height counts as
-        // landscape.
-        if (Screen.width / Screen.height > 1)
+        if (Time.timeScale == 0) return;
+        // A screen wider than 16:9 fits the box to its height, any other to its width.
+        if ((float)Screen.width / Screen.height > 16f / 9f)
         {
             // Play area is a centred 16:9 box; e.g. 2400x1080 gives 1920x1080, with 240 px unused
             // on each side.
@@ -175,7 +176,7 @@ public class GameTouch : MonoBehaviour
                 }
             }
         }
-        // These bounds run every step, even after the game ends, keeping the scaled background
+        // These bounds run every frame, even after the game ends, keeping the scaled background
         // covering the 1920-wide reference view; e.g. width 3000 at scale 1 allows x from -540 to
         // 540.
         if (BG.GetComponent<RectTransform>().anchoredPosition.x >
@@ -214,7 +215,7 @@ public class GameTouch : MonoBehaviour
     }
 
     /// <summary>
-    /// Applies the same four limits as FixedUpdate to a given position and returns the clamped
+    /// Applies the same four limits as Update to a given position and returns the clamped
     /// result.
     /// </summary>
     public Vector2 PositionLimit(Vector2 pos)

@@ -35,6 +35,7 @@ public class Item_Select : MonoBehaviour
             //物体数
             objs[GameControl.instance.GroupNum].SetActive(true);
             items = new GameObject[objs[GameControl.instance.GroupNum].transform.childCount];
+            lave = items.Length;
             for (int i = 0; i < objs[GameControl.instance.GroupNum].transform.childCount; i++)
             {
                 items[i] = objs[GameControl.instance.GroupNum].transform.GetChild(i).gameObject;

@@ -78,6 +78,31 @@ public class RuleTests : GameTest
     }
 
     [Fact]
+    public void Bar_AGroupOfEightItems_IsWonWhenAllEightAreFound()
+    {
+        Start();
+        Click("StartButton");
+        Run(1);
+        Click("PlayRight");
+        while (Scene != "LevelScene01") EngineHost.Frame();
+        // Before the level's first frame, its picture group and list lose their last two items.
+        foreach (Transform group in new[] { Item_Button.instance.transform.GetChild(0), Item_Select.instance.transform.GetChild(0) })
+            for (int i = 0; i < 2; i++)
+            {
+                Transform item = group.GetChild(8);
+                item.SetParent(null);
+                Object.Destroy(item.gameObject);
+            }
+        Run(0.1f);
+        Assert.Equal(8, Item_Select.instance.lave);
+        for (int i = 0; i < 8; i++) FindFirst();
+        Run(2);
+        Assert.Equal(0, Item_Select.instance.lave);
+        Assert.NotNull(Find("Win"));
+        Assert.Equal("1", Saved("Level_1"));
+    }
+
+    [Fact]
     public void Wins_AlternateMiddleBannerAndInterstitial()
     {
         EnterLevel1();
