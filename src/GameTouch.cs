@@ -159,17 +159,17 @@ public class GameTouch : MonoBehaviour
                                                              new Vector2(Screen.width / 2, Screen.height / 2) - lastFingerCenter;
                     // Ratio of new to previous finger distance; e.g. 300 to 330 px gives 1.1, a
                     // 10% zoom step before clamping.
-                    float distanceDifference = fingerDistance / lastFingerDistance;
+                    float distanceRatio = fingerDistance / lastFingerDistance;
                     // Scale stays between the starting scale and three times it, as set in Start.
                     BG.GetComponent<RectTransform>().localScale = new Vector3(
-                       Mathf.Clamp(BG.GetComponent<RectTransform>().localScale.x * distanceDifference, minScale.x, maxScale.x),
-                       Mathf.Clamp(BG.GetComponent<RectTransform>().localScale.y * distanceDifference, minScale.y, maxScale.y),
+                       Mathf.Clamp(BG.GetComponent<RectTransform>().localScale.x * distanceRatio, minScale.x, maxScale.x),
+                       Mathf.Clamp(BG.GetComponent<RectTransform>().localScale.y * distanceRatio, minScale.y, maxScale.y),
                        1f);
 
                     // Moves the background outward by the growth of the offset; uses the unclamped
                     // ratio, so at a scale limit the position can still shift until the bounds
                     // below correct it.
-                    BG.GetComponent<RectTransform>().anchoredPosition += PosOutDistance * (distanceDifference - 1);
+                    BG.GetComponent<RectTransform>().anchoredPosition += PosOutDistance * (distanceRatio - 1);
 
                     lastFingerCenter = fingerCenter;
                     lastFingerDistance = fingerDistance;

@@ -46,23 +46,23 @@ public class Item : MonoBehaviour
                 // entry.
                 if (Item_Select.instance.items[Num].GetComponent<Item>().Num == Item_Select.instance.items[i].GetComponent<Item>().Num)
                 {
-                    var Tx = Instantiate(Item_Button.instance.Tx, Item_Button.instance.items[i].transform.parent);
+                    var effect = Instantiate(Item_Button.instance.Tx, Item_Button.instance.items[i].transform.parent);
                     // Created under the button's parent first, then moved under the background so
                     // the copy pans and zooms with the scene.
-                    Tx.transform.SetParent(GameTouch.instance.BG.transform);
-                    var temp = Instantiate(Item_Button.instance.items[Num], Item_Button.instance.items[i].transform.parent);
-                    temp.transform.SetParent(GameTouch.instance.BG.transform);
+                    effect.transform.SetParent(GameTouch.instance.BG.transform);
+                    var copy = Instantiate(Item_Button.instance.items[Num], Item_Button.instance.items[i].transform.parent);
+                    copy.transform.SetParent(GameTouch.instance.BG.transform);
                     // Effect and copy share one anchored position so the effect sits over the
                     // item.
-                    Tx.GetComponent<RectTransform>().anchoredPosition = temp.GetComponent<RectTransform>().anchoredPosition;
-                    temp.AddComponent<BecomeBigger>();
+                    effect.GetComponent<RectTransform>().anchoredPosition = copy.GetComponent<RectTransform>().anchoredPosition;
+                    copy.AddComponent<BecomeBigger>();
 
                     SoundController.Sound.SE_5();
                     // A correct pick clears the tap count, so it never counts toward the penalty.
                     GameTouch.instance.repeatClick = 0.0f;
 
-                    Item_Button.instance.SetItem(temp);
-                    Item_Button.instance.SetItem(Tx);
+                    Item_Button.instance.SetItem(copy);
+                    Item_Button.instance.SetItem(effect);
                     Item_Button.instance.items[i].SetActive(false);
                     Item_Select.instance.items[i].SetActive(false);
                     break;

@@ -31,23 +31,23 @@ public class Item_Button : MonoBehaviour
         }
 
         //随机选择
-        int a, b;
-        a = Random.Range(0, 4);
-        b = Random.Range(0, 4);
-        // Rerolls until a differs from GroupNum, so two decoy groups are shown next to the real
-        // one; this needs at least three of the four children to be distinct choices.
-        while (a == GameControl.instance.GroupNum)
+        int decoy1, decoy2;
+        decoy1 = Random.Range(0, 4);
+        decoy2 = Random.Range(0, 4);
+        // Rerolls until decoy1 differs from GroupNum, so two decoy groups are shown next to the
+        // real one; this needs at least three of the four children to be distinct choices.
+        while (decoy1 == GameControl.instance.GroupNum)
         {
-            a = Random.Range(0, 4);
+            decoy1 = Random.Range(0, 4);
         }
-        // b must differ from both GroupNum and a; with four groups there is always one free value
-        // left, so the loop ends.
-        while (b == GameControl.instance.GroupNum || b == a)
+        // decoy2 must differ from both GroupNum and decoy1; with four groups there is always one
+        // free value left, so the loop ends.
+        while (decoy2 == GameControl.instance.GroupNum || decoy2 == decoy1)
         {
-            b = Random.Range(0, 4);
+            decoy2 = Random.Range(0, 4);
         }
-        objs[a].SetActive(true);
-        objs[b].SetActive(true);
+        objs[decoy1].SetActive(true);
+        objs[decoy2].SetActive(true);
 
         // Only the children of the group at GroupNum become findable items; the two decoy groups
         // get no buttons.
@@ -134,7 +134,7 @@ public class Item_Button : MonoBehaviour
                 num = Item_Select.instance.lave;
             }
             int tipnum = Random.Range(0, num);
-            bool v = false;
+            bool anyUnhinted = false;
             // Items that already hold a ParticleSystem count as hinted; if every candidate has
             // one, no hint is given, and this check keeps the retry loop below from running
             // forever.
@@ -142,11 +142,11 @@ public class Item_Button : MonoBehaviour
             {
                 if (items[i].GetComponentInChildren<ParticleSystem>() == null)
                 {
-                    v = true;
+                    anyUnhinted = true;
                     break;
                 }
             }
-            if (v)
+            if (anyUnhinted)
             {
                 while (items[tipnum].GetComponentInChildren<ParticleSystem>() != null)
                 {

@@ -39,10 +39,10 @@ public class LanguageControl : MonoBehaviour
             {
                 // The icon for the saved language swaps sibling index and array slot with the last
                 // icon, so it is drawn on top and acts as the collapsed button.
-                int a = countryIcon[i].transform.GetSiblingIndex();
-                int b = countryIcon[countryIcon.Length - 1].transform.GetSiblingIndex();
-                countryIcon[countryIcon.Length - 1].transform.SetSiblingIndex(a);
-                countryIcon[i].transform.SetSiblingIndex(b);
+                int siblingIndex = countryIcon[i].transform.GetSiblingIndex();
+                int lastSiblingIndex = countryIcon[countryIcon.Length - 1].transform.GetSiblingIndex();
+                countryIcon[countryIcon.Length - 1].transform.SetSiblingIndex(siblingIndex);
+                countryIcon[i].transform.SetSiblingIndex(lastSiblingIndex);
                 Image t = countryIcon[countryIcon[i].GetComponent<LanguageNum>().Num];
                 countryIcon[countryIcon[i].GetComponent<LanguageNum>().Num] = countryIcon[countryIcon.Length - 1];
                 countryIcon[countryIcon.Length - 1] = t;
@@ -115,20 +115,20 @@ public class LanguageControl : MonoBehaviour
     public void SetTextSpacing()
     {
         // Character spacing per language; an unknown code gives 0.
-        int a = 0;
+        int spacing = 0;
         switch (NowLanguage)
         {
             case "CN":
-                a = 7;
+                spacing = 7;
                 break;
             case "US":
-                a = 3;
+                spacing = 3;
                 break;
             case "KO":
-                a = 5;
+                spacing = 5;
                 break;
             case "JP":
-                a = 5;
+                spacing = 5;
                 break;
         }
         for (int i = 0; i < Item_Select.instance.items.Length; i++)
@@ -137,7 +137,7 @@ public class LanguageControl : MonoBehaviour
             {
                 if (Item_Select.instance.items[i].GetComponent<TextSpacing>() != null)
                 {
-                    Item_Select.instance.items[i].GetComponent<TextSpacing>()._textSpacing = a;
+                    Item_Select.instance.items[i].GetComponent<TextSpacing>()._textSpacing = spacing;
                 }
             }
 

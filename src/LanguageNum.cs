@@ -20,10 +20,10 @@ public class LanguageNum : MonoBehaviour
         // icon, as LanguageControl.Start does for the saved language.
         Image[] icons = control.countryIcon;
         Transform last = icons[icons.Length - 1].transform;
-        int a = transform.GetSiblingIndex();
-        int b = last.GetSiblingIndex();
-        last.SetSiblingIndex(a);
-        transform.SetSiblingIndex(b);
+        int siblingIndex = transform.GetSiblingIndex();
+        int lastSiblingIndex = last.GetSiblingIndex();
+        last.SetSiblingIndex(siblingIndex);
+        transform.SetSiblingIndex(lastSiblingIndex);
         icons[Num] = last.GetComponent<Image>();
         icons[icons.Length - 1] = GetComponent<Image>();
         for (int j = 0; j < icons.Length; j++)

@@ -9,7 +9,7 @@ public class LogoAnimation : MonoBehaviour
     [SerializeField]
     private Vector3 velocity = new Vector3(-200, 0, 0);
     private Vector3 startPos;
-    private Vector3 childGOPost;
+    private Vector3 childPosition;
     private RectTransform mRectTransform;
     private float countTime;
     private void Awake()
@@ -23,7 +23,7 @@ public class LogoAnimation : MonoBehaviour
     {
         // The child's world position is saved so it can be pinned each frame while the parent
         // slides.
-        childGOPost = childTransform.position;
+        childPosition = childTransform.position;
         startPos = transform.localPosition;
     }
 
@@ -40,7 +40,7 @@ public class LogoAnimation : MonoBehaviour
                 mTransform.localPosition = startPos;
                 countTime = 0;
             }
-            childTransform.position = childGOPost;
+            childTransform.position = childPosition;
         }
 
     }

@@ -14,12 +14,12 @@ public class PageLevel : MonoBehaviour
         //添加文字
         GetComponent<Text>().text = null;
         //得到父物体的名称，取得数字，根据数字来改变text为关卡数
-        int le = int.Parse(transform.parent.name.Substring(4)) + 1;
+        int level = int.Parse(transform.parent.name.Substring(4)) + 1;
         //得到关卡数
-        GetComponent<Text>().text += XMLSave.instance.Xml.GetElementsByTagName("Level_" + le)[0].InnerText;
+        GetComponent<Text>().text += XMLSave.instance.Xml.GetElementsByTagName("Level_" + level)[0].InnerText;
         GetComponent<Text>().text += "/4";
         //改变New图片的隐藏与显示
-        if (bool.Parse(XMLSave.instance.Xml.GetElementsByTagName("New_" + le)[0].InnerText))
+        if (bool.Parse(XMLSave.instance.Xml.GetElementsByTagName("New_" + level)[0].InnerText))
         {
             transform.GetChild(0).gameObject.SetActive(true);
         }
@@ -28,7 +28,7 @@ public class PageLevel : MonoBehaviour
             transform.GetChild(0).gameObject.SetActive(false);
         }
         //改变Star图片的隐藏与显示
-        if (int.Parse(XMLSave.instance.Xml.GetElementsByTagName("Level_" + le)[0].InnerText) > 3)
+        if (int.Parse(XMLSave.instance.Xml.GetElementsByTagName("Level_" + level)[0].InnerText) > 3)
         {
             transform.GetChild(1).gameObject.SetActive(true);
         }
