@@ -228,7 +228,7 @@ public class Item_Select : MonoBehaviour
         }
         // The five slots span 1340 units, so num items share 1340*num/5 and the leftover is split
         // evenly between them. With num 1 this divides by zero.
-        float distance = (1340f * (num /  (float)5 )- allwidth) / (num - 1);
+        float distance = (1340f * (num / 5f)- allwidth) / (num - 1);
         // The first label's left edge is placed at -670; each width is preferredWidth plus the
         // added spacing for every gap between characters.
         items[0].GetComponent<RectTransform>().anchoredPosition = new Vector2(((items[0].GetComponent<Text>().preferredWidth + (items[0].GetComponent<Text>().text.Length - 1f) * items[0].GetComponent<TextSpacing>()._textSpacing) / 2f - 670f), 0);    //第一个文字位置

@@ -69,7 +69,7 @@ public class LanguageControl : MonoBehaviour
                 // Icons that travel farther get a larger step, so they all arrive together.
                 if (countryIcon[i].GetComponent<RectTransform>().anchoredPosition.y != countryIcon[countryIcon.Length - 1].GetComponent<RectTransform>().anchoredPosition.y+ (countryIcon.Length-1 - i) * 120)
                 {
-                    countryIcon[i].GetComponent<RectTransform>().anchoredPosition = Vector3.MoveTowards(countryIcon[i].GetComponent<RectTransform>().anchoredPosition,countryIcon[countryIcon.Length - 1].GetComponent<RectTransform>().anchoredPosition+new Vector2(0,(float)((countryIcon.Length - 1 - i) * 120)), (countryIcon.Length - 1 - i) * moveSpeed);
+                    countryIcon[i].GetComponent<RectTransform>().anchoredPosition = Vector3.MoveTowards(countryIcon[i].GetComponent<RectTransform>().anchoredPosition,countryIcon[countryIcon.Length - 1].GetComponent<RectTransform>().anchoredPosition+new Vector2(0,(countryIcon.Length - 1 - i) * 120), (countryIcon.Length - 1 - i) * moveSpeed);
                 };
             }
         }

@@ -55,8 +55,6 @@ public class TextSpacing : BaseMeshEffect
         List<UIVertex> verts = new List<UIVertex>();
         vh.GetUIVertexStream(verts);
 
-        int total = vh.currentIndexCount;
-
         //分割文本为一行的数组
         string[] lines = text.text.Split('\n');
 

@@ -51,8 +51,7 @@ namespace UnityEngine
         public void SetSiblingIndex(int index)
         {
             if (parent == null) return;
-            Transform p = parent;
-            Attach(p, System.Math.Min(System.Math.Max(index, 0), p.children.Count - 1));
+            Attach(parent, System.Math.Min(System.Math.Max(index, 0), parent.children.Count - 1));
         }
     }
 

@@ -124,7 +124,6 @@ namespace UnityEngine.UI
         readonly List<UIVertex> quads = new List<UIVertex>();
 
         public int currentVertCount => quads.Count;
-        public int currentIndexCount => quads.Count / 4 * 6;
 
         internal void AddQuad(params Vector3[] corners)
         {
