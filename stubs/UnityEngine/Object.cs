@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's object model (Object, GameObject, Component, MonoBehaviour):
-// not Unity's code, only the members the game calls, with the behaviour its jobs rely on.
+// not Unity's code, only the members the game calls, with the behaviour the game relies on.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -5,8 +5,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// One test for each job of the game, run through the Player's scenes.
-public class JobTests : GameTest
+// One test for each feature of the game, run through the Player's scenes.
+public class FeatureTests : GameTest
 {
     [Fact]
     public void SaveFile_IsCreatedWithDefaults_AndResetRestoresThem()
