@@ -103,8 +103,7 @@ public class Item_Button : MonoBehaviour
                     items[i].GetComponent<RectTransform>().sizeDelta = new Vector2(100, 100 * itemSprite.size.y / itemSprite.size.x);
                 }
                 // This replaces the white ColorBlock with the all-zero default.
-                ColorBlock cb1 = new ColorBlock();
-                items[i].GetComponent<Button>().colors = cb1;
+                items[i].GetComponent<Button>().colors = new ColorBlock();
             }
             else //小图片无阴影添加
             {
